@@ -111,8 +111,8 @@ public class Level
         var keys = lines.Select(l => l.Split(' ', StringSplitOptions.RemoveEmptyEntries)).Where(w => w.Length == 2)
             .Select(w => new KeyValuePair<float, KeyCode>(float.Parse(w[0], CultureInfo.InvariantCulture), Enum.Parse<KeyCode>(w[1]))).ToList();
         float end = keys.Select(k => k.Key).DefaultIfEmpty(0).Max() + 1;
-        for (int frame = 0; frame * Time.deltaTime <= end + 0.001f && Application.loadedLevelName == null; frame++)
-            Engine.Frame(keys.Where(k => k.Key > (frame - 1) * Time.deltaTime + 0.001f && k.Key <= frame * Time.deltaTime + 0.001f).Select(k => k.Value).ToArray());
+        for (float t = Engine.frames * Time.deltaTime; t <= end + 0.001f && Application.loadedLevelName == null; t = Engine.frames * Time.deltaTime)
+            Engine.Frame(keys.Where(k => k.Key > t - Time.deltaTime + 0.001f && k.Key <= t + 0.001f).Select(k => k.Value).ToArray());
     }
 
     public string[] Screen()

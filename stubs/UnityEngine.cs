@@ -223,7 +223,8 @@ namespace UnityEngine
         internal static readonly List<Invoke> invokes = new List<Invoke>();
         internal static readonly List<GameObject> doomed = new List<GameObject>();
         static HashSet<Tuple<BoxCollider, BoxCollider>> touching = new HashSet<Tuple<BoxCollider, BoxCollider>>();
-        static int frames;
+        // Frames run so far; the next frame's time is frames x deltaTime.
+        public static int frames { get; private set; }
 
         // An empty scene at time 0.
         public static void Reset()
