@@ -110,6 +110,9 @@ namespace UnityEngine
             return clone.components.First(c => c.GetType() == original.GetType());
         }
 
+        // Copies an asset such as a texture.
+        public static Object Instantiate(Object original) { return (Object)original.MemberwiseClone(); }
+
         public static void DestroyObject(Object obj) { Engine.doomed.Add((GameObject)obj); }
     }
 

@@ -156,6 +156,7 @@ public class GameTests
         level.Global.DecreaseHearts();
         Engine.Frame();
         Assert.Equal(4, Engine.drawn.Count);
+        Assert.All(Engine.drawn, d => Assert.Equal(40, d.Value.width));
         Assert.Equal(1, level.Hud._heart[4].width);
         Assert.Equal(1, level.Hud._heart[4].height);
     }

@@ -17,7 +17,7 @@ public class HUDScript : MonoBehaviour {
         _heart = new Texture2D [_global._Num_Hearts];
         for (int i = 0; i < _global._Num_Hearts; i++)
         {
-            _heart[i] = _heart_texture;
+            _heart[i] = Instantiate(_heart_texture) as Texture2D;
         }
         _max_hp = _global._Num_Hearts;
 	}
