@@ -162,11 +162,14 @@ public class GameTests
     }
 
     [Fact]
-    public void MetronomeMovesRightByNineTenthsABeat()
+    public void MetronomeSwingsNineTenthsRightAndBackOverTwoBeats()
     {
         Play(new string[0]);
         Assert.Equal(0.1f, level.Metronome._GUI_metronome.pixelInset.x);
         Assert.Equal(0.1f, level.Metronome._GUI_metronome.pixelInset.y);
         Assert.Equal(0.9f, level.Metronome.transform.position.x, 4);
+        for (int frame = 0; frame < 10; frame++)
+            Engine.Frame();
+        Assert.Equal(0f, level.Metronome.transform.position.x, 4);
     }
 }

@@ -26,11 +26,12 @@ public class MetronomeGUIScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Starts another 0.9 move along x on every frame where a full interval has passed since
-        // the last tick.
+        // Starts a 0.9 move along x on every frame where a full interval has passed since the
+        // last tick, each one the other way, so the indicator swings.
         if (Time.time - _global._last_beat >= _global._interval)
         {
-            iTween.MoveBy(gameObject, tweenHash);
+            iTween.MoveBy(gameObject, new Hashtable(tweenHash));
+            tweenHash["x"] = -(float)tweenHash["x"];
         }
     }
 }
