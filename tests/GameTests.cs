@@ -50,7 +50,7 @@ public class GameTests
         Assert.Contains(walls, w => w.name == "Tree(Clone)");
         Assert.Contains(walls, w => w.name == "Bush(Clone)");
         Assert.Equal(new Vector3(10, 0, 10), level.Player.transform.position);
-        Assert.Equal(10, level.Player._sprite.position.x);
+        Assert.Equal(new Vector2(10, 10), level.Player._sprite.position);
     }
 
     [Fact]

@@ -60,10 +60,10 @@ public class InstantiatorScript : MonoBehaviour {
             }
         }
 
-        // The start cell maps onto world x and z and keeps the player's y. The sprite is then
-        // copied from it so the two agree.
+        // The start cell maps onto world x and z and keeps the player's y. The sprite takes world
+        // x and z as its x and y, as in GridMove.
         _player.transform.position=new Vector3(_map.init_pos[0]*_global._step, _player.transform.position.y, _map.init_pos[1]*_global._step);
-        _player._sprite.position=_player.transform.position;
+        _player._sprite.position=new Vector2(_player.transform.position.x, _player.transform.position.z);
 	}
 
 	// Update is called once per frame
