@@ -27,7 +27,7 @@ public class GameTests
         Assert.Equal(new[] { 7, 4 }, map.size);
         Assert.Equal(new[] { 1, 1 }, map.init_pos);
         Assert.Equal(new[] { 5, 1 }, map.end_pos);
-        Assert.Equal(new[,] { { 3, 2 }, { 4, 2 }, { 0, 0 }, { 0, 0 } }, map.muro_pos);
+        Assert.Equal(new[,] { { 3, 2 }, { 4, 2 } }, map.muro_pos);
         for (int x = 0; x < 7; x++)
             for (int y = 0; y < 4; y++)
                 Assert.Equal(x == 0 || y == 0 || x == 6 || y == 3, map.muro_ini_pos[x, y]);
@@ -35,7 +35,7 @@ public class GameTests
         Assert.Equal(3, map.regalo_pos.GetLength(0));
         foreach (int[,] cells in new[] { map.monster_pos, map.regalo_pos })
             for (int i = 0; i < cells.GetLength(0); i++)
-                Assert.DoesNotContain((cells[i, 0], cells[i, 1]), new[] { (3, 2), (4, 2), (0, 0) });
+                Assert.DoesNotContain((cells[i, 0], cells[i, 1]), new[] { (3, 2), (4, 2) });
     }
 
     [Fact]
@@ -44,7 +44,7 @@ public class GameTests
         Engine.Frame();
         var walls = Engine.objects.Where(o => o.transform.parent == level.Instantiator.transform).ToList();
         var expected = Enumerable.Range(0, 7).SelectMany(x => Enumerable.Range(0, 4).Select(y => (x, y)))
-            .Where(c => c.x == 0 || c.y == 0 || c.x == 6 || c.y == 3).Concat(new[] { (3, 2), (4, 2), (0, 0) });
+            .Where(c => c.x == 0 || c.y == 0 || c.x == 6 || c.y == 3).Concat(new[] { (3, 2), (4, 2) });
         Assert.Equal(expected.OrderBy(c => c), walls.Select(w => ((int)w.transform.position.x / 10, (int)w.transform.position.y / 10)).OrderBy(c => c));
         Assert.All(walls, w => Assert.Equal(w.transform.position.x, w.GetComponent<OTSprite>().position.x));
         Assert.Contains(walls, w => w.name == "Tree(Clone)");

@@ -11,9 +11,8 @@ public class InstantiatorScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
     {
-        // muro_pos has two columns, so Length/2 is its row count. The loop stops before the last
-        // row.
-        for(int i=0; i<(_map.muro_pos.Length/2)-1; i++)
+        // muro_pos has two columns, so Length/2 is its row count.
+        for(int i=0; i<(_map.muro_pos.Length/2); i++)
         {
             // Map cells scale by _step into world x and y. With _step 10, cell (3, 4) lands at
             // (30, 40).

@@ -50,13 +50,13 @@ public class Map : MonoBehaviour {
         //Number of gifts
         regalos = Convert.ToInt32(words[15]);
         //Number of walls
-        muros = words.Length - 17;
+        muros = (words.Length - 17) / 2;
         muro_pos = new int[muros, 2];
 
         //Obtain walls position
         int aux = 0;
         int i = 0;
-        while (i < muros) {
+        while (aux < muros) {
             // Each row takes two consecutive tokens, so i advances by 2 while aux advances by 1.
             muro_pos [aux, 0] = Convert.ToInt32 (words[17 + i]);
             muro_pos [aux, 1] = Convert.ToInt32 (words[18 + i]);
