@@ -82,7 +82,7 @@ public class Map : MonoBehaviour {
         //Obtenier posición de los monstruos dentro del juego
         aux = 0;
         monster_pos = new int[monsters, 2];
-        UnityEngine.Random.seed = (int)Mathf.Floor (Time.deltaTime);
+        UnityEngine.Random.seed = Environment.TickCount;
 
         while (aux < monsters) {
             // The lower bound is init_pos modulo 3 for non-negative input, so init 4 gives 7 % 3 =
