@@ -105,13 +105,15 @@ namespace UnityEngine
             var clone = new GameObject(source.name + "(Clone)") { tag = source.tag };
             foreach (var c in source.components)
                 if (!(c is Transform))
-                    clone.Add(c.Clone());
+                    clone.Add((Component)c.Clone());
             clone.transform.position = position;
             return clone.components.First(c => c.GetType() == original.GetType());
         }
 
         // Copies an asset such as a texture.
-        public static Object Instantiate(Object original) { return (Object)original.MemberwiseClone(); }
+        public static Object Instantiate(Object original) { return original.Clone(); }
+
+        internal Object Clone() { return (Object)MemberwiseClone(); }
 
         public static void DestroyObject(Object obj) { Engine.doomed.Add((GameObject)obj); }
     }
@@ -161,7 +163,6 @@ namespace UnityEngine
         public string tag { get { return gameObject.tag; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-        internal Component Clone() { return (Component)MemberwiseClone(); }
     }
 
     public class Transform : Component
