@@ -177,9 +177,9 @@ public class MovementTestScript : MonoBehaviour
    
     bool CanMove()
     {
-        float elapsedd=Time.time - _global._last_beat;
+        float elapsed=Time.time - _global._last_beat;
         // The window wraps around the beat. With an interval of 0.5 and a tolerance of 0.15,
         // elapsed times of 0.35 or more, or 0.15 or less, pass.
-        return (elapsedd >= _global._interval-_Mov_Difficulty || elapsedd <= _Mov_Difficulty);
+        return (elapsed >= _global._interval-_Mov_Difficulty || elapsed <= _Mov_Difficulty);
     }
 }
