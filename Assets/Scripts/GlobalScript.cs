@@ -21,9 +21,7 @@ public class GlobalScript : MonoBehaviour
         _BPM = 120;
         float bps = _BPM / 60;
         _interval = CalculateInterval(bps);
-        // The tick repeats every 0.5 s. This matches _interval only at 120 BPM, where bps is 2;
-        // changing _BPM alone leaves the tick at 0.5 s.
-        InvokeRepeating("tick", 0, .5f);
+        InvokeRepeating("tick", 0, _interval);
         _Num_Sounds = 0;
         _Num_Hearts = 5;
     }
